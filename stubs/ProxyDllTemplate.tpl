@@ -12,27 +12,22 @@ namespace Autodesk.SubassemblyComposer.CivilRuntime
 
         public void Draw()
         {
-            Write("Draw");
+            Console.WriteLine("%SubassemblyClassName_Proxy% %Version_Proxy% (%XamlFileName_Proxy%): Draw");
         }
 
         public void GetLogicalNames()
         {
-            Write("GetLogicalNames");
+            Console.WriteLine("%SubassemblyClassName_Proxy% %Version_Proxy% (%XamlFileName_Proxy%): GetLogicalNames");
         }
 
         public void GetInputParameters()
         {
-            Write("GetInputParameters");
+            Console.WriteLine("%SubassemblyClassName_Proxy% %Version_Proxy% (%XamlFileName_Proxy%): GetInputParameters");
         }
 
         public void GetOutputParameters()
         {
-            Write("GetOutputParameters");
-        }
-
-        private static void Write(string method)
-        {
-            Console.WriteLine("%SubassemblyClassName_Proxy% %Version_Proxy% (%XamlFileName_Proxy%): " + method);
+            Console.WriteLine("%SubassemblyClassName_Proxy% %Version_Proxy% (%XamlFileName_Proxy%): GetOutputParameters");
         }
     }
 }
