@@ -55,7 +55,7 @@ namespace Subassembly.Tests
         }
 
         [Fact]
-        public void TheProxyIsRemadeOnlyWhenTheTemplateIsNewer()
+        public void TheProxyIsRemadeOnlyWhenTheTemplateIsNewerAndKeptWhenItIsAbsent()
         {
             Run("Draw");
             File.WriteAllText(Template, File.ReadAllText(Template).Replace("): ", "): changed "));
@@ -64,6 +64,9 @@ namespace Subassembly.Tests
             Assert.Equal(Line + "Draw\n", Run("Draw"));
 
             File.SetLastWriteTime(Template, File.GetLastWriteTime(ProxyDll).AddMinutes(1));
+            Assert.Equal(Line.Replace("): ", "): changed ") + "Draw\n", Run("Draw"));
+
+            File.Delete(Template);
             Assert.Equal(Line.Replace("): ", "): changed ") + "Draw\n", Run("Draw"));
         }
 

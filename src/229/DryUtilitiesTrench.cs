@@ -52,7 +52,7 @@ namespace Subassembly
             }
             else
             {
-                return;
+                regenerate = false;
             }
 
             if (regenerate)
